@@ -8,13 +8,19 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 	public class LegacyCodeAdapter : ILegacyCodeAdapter, IDisposable
 	{
 		private ManagedDelegateContainer m_ManagedDelegateContainer;
+		private GCHandle m_DoSomethingWithAEnumValueGcHandle;
 
-		public LegacyCodeAdapter()
+		public unsafe LegacyCodeAdapter(ManagedDelegateContainer managedDelegateContainer)
 		{
+			m_ManagedDelegateContainer = managedDelegateContainer;
+			DoSomethingWithAEnumValueMixedModeDelegate doSomethingWithAEnumValueDelegate = DoSomethingWithAEnumValueConverter;
+			m_DoSomethingWithAEnumValueGcHandle = GCHandle.Alloc(doSomethingWithAEnumValueDelegate);
+			Legacy.LegacyCode.DoSomethingWithAEnumValueFunction = (delegate* unmanaged<Legacy.LegacyCodeEnum, int>)Marshal.GetFunctionPointerForDelegate(doSomethingWithAEnumValueDelegate);
 		}
 
 		private void ReleaseManagedResources()
 		{
+			IfGcHandleAllocatedFreeThem(m_DoSomethingWithAEnumValueGcHandle);
 		}
 
 		public int DoSomethingWithAEnumValueConverter(Legacy.LegacyCodeEnum lagacyCodeEnum)
@@ -23,8 +29,6 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 			// keep matching numeric values; Enum.ToObject accepts an undefined number without
 			// throwing.
 			ManagedEnum lagacyCodeEnum2 = (ManagedEnum)Enum.ToObject(typeof(ManagedEnum), (int)lagacyCodeEnum);
-			// m_ManagedDelegateContainer is never assigned in the code shown, so it must be set
-			// before this call.
 			return m_ManagedDelegateContainer.DoSomethingWithAEnumValueManagedDelegate(lagacyCodeEnum2);
 		}
 

@@ -1,0 +1,20 @@
+using System;
+
+namespace GarvaTec.Article.UseLegacyCppFromCSharp.ManagedCodeInterfaces
+{
+	public enum ManagedEnum
+	{
+		First,
+		Second,
+		Third
+	}
+
+	public class ManagedDelegateContainer
+	{
+		public Func<ManagedEnum, int> DoSomethingWithAEnumValueManagedDelegate;
+	}
+
+	public interface ILegacyCodeAdapter
+	{
+	}
+}

@@ -1,0 +1,15 @@
+// Stands in for the legacy C++ code, which is not in this repository.
+namespace Legacy
+{
+	public enum LegacyCodeEnum
+	{
+		First,
+		Second,
+		Third
+	}
+
+	public static unsafe class LegacyCode
+	{
+		public static delegate* unmanaged<LegacyCodeEnum, int> DoSomethingWithAEnumValueFunction;
+	}
+}
