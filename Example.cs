@@ -3,9 +3,7 @@
 using GarvaTec.Article.UseLegacyCppFromCSharp.ManagedCodeInterfaces;
 using GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode;
 
-ManagedDelegateContainer container = new ManagedDelegateContainer();
-container.DoSomethingWithAEnumValueManagedDelegate = managedEnum => (int)managedEnum * 100;
-using LegacyCodeAdapter adapter = new LegacyCodeAdapter(container);
+using LegacyCodeAdapter adapter = new LegacyCodeAdapter(new ManagedDelegateContainer { DoSomethingWithAEnumValueManagedDelegate = managedEnum => (int)managedEnum * 100 });
 unsafe
 {
 	Console.WriteLine(Legacy.LegacyCode.DoSomethingWithAEnumValueFunction(Legacy.LegacyCodeEnum.Second));

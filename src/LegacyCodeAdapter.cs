@@ -9,18 +9,21 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 	{
 		private ManagedDelegateContainer m_ManagedDelegateContainer;
 		private GCHandle m_DoSomethingWithAEnumValueGcHandle;
+		private GCHandle m_LoadStringOutOfResourceGcHandle;
 
 		public unsafe LegacyCodeAdapter(ManagedDelegateContainer managedDelegateContainer)
 		{
 			m_ManagedDelegateContainer = managedDelegateContainer;
-			DoSomethingWithAEnumValueMixedModeDelegate doSomethingWithAEnumValueDelegate = DoSomethingWithAEnumValueConverter;
-			m_DoSomethingWithAEnumValueGcHandle = GCHandle.Alloc(doSomethingWithAEnumValueDelegate);
-			Legacy.LegacyCode.DoSomethingWithAEnumValueFunction = (delegate* unmanaged<Legacy.LegacyCodeEnum, int>)Marshal.GetFunctionPointerForDelegate(doSomethingWithAEnumValueDelegate);
+			m_DoSomethingWithAEnumValueGcHandle = GCHandle.Alloc(new DoSomethingWithAEnumValueMixedModeDelegate(DoSomethingWithAEnumValueConverter));
+			Legacy.LegacyCode.DoSomethingWithAEnumValueFunction = (delegate* unmanaged<Legacy.LegacyCodeEnum, int>)Marshal.GetFunctionPointerForDelegate((Delegate)m_DoSomethingWithAEnumValueGcHandle.Target);
+			m_LoadStringOutOfResourceGcHandle = GCHandle.Alloc(new LoadStringOutOfResourceMixedModeDelegate(LoadStringOutOfResourceConverter));
+			Legacy.LegacyCode.LoadStringOutOfResourceFunction = (delegate* unmanaged<int, int*, sbyte*>)Marshal.GetFunctionPointerForDelegate((Delegate)m_LoadStringOutOfResourceGcHandle.Target);
 		}
 
 		private void ReleaseManagedResources()
 		{
 			IfGcHandleAllocatedFreeThem(m_DoSomethingWithAEnumValueGcHandle);
+			IfGcHandleAllocatedFreeThem(m_LoadStringOutOfResourceGcHandle);
 		}
 
 		public int DoSomethingWithAEnumValueConverter(Legacy.LegacyCodeEnum lagacyCodeEnum)
@@ -30,6 +33,13 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 			// throwing.
 			ManagedEnum lagacyCodeEnum2 = (ManagedEnum)Enum.ToObject(typeof(ManagedEnum), (int)lagacyCodeEnum);
 			return m_ManagedDelegateContainer.DoSomethingWithAEnumValueManagedDelegate(lagacyCodeEnum2);
+		}
+
+		public unsafe sbyte* LoadStringOutOfResourceConverter(int resourceId, int* resourceExistsReturnValue)
+		{
+			string resource = m_ManagedDelegateContainer.LoadStringOutOfResourceManagedDelegate(resourceId);
+			*resourceExistsReturnValue = resource != null ? 1 : 0;
+			return (sbyte*)Marshal.StringToHGlobalAnsi(resource);
 		}
 
 		private void IfGcHandleAllocatedFreeThem(GCHandle gcHandle)

@@ -12,6 +12,7 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.ManagedCodeInterfaces
 	public class ManagedDelegateContainer
 	{
 		public Func<ManagedEnum, int> DoSomethingWithAEnumValueManagedDelegate;
+		public Func<int, string> LoadStringOutOfResourceManagedDelegate;
 	}
 
 	public interface ILegacyCodeAdapter

@@ -11,5 +11,6 @@ namespace Legacy
 	public static unsafe class LegacyCode
 	{
 		public static delegate* unmanaged<LegacyCodeEnum, int> DoSomethingWithAEnumValueFunction;
+		public static delegate* unmanaged<int, int*, sbyte*> LoadStringOutOfResourceFunction;
 	}
 }

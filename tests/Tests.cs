@@ -1,7 +1,7 @@
 #:package xunit.v3@3.2.2
 #:project ../src/MixedModeCode.csproj
 #:property AllowUnsafeBlocks=true
-using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using GarvaTec.Article.UseLegacyCppFromCSharp.ManagedCodeInterfaces;
 using GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode;
 using Legacy;
@@ -12,10 +12,21 @@ public unsafe class LegacyCodeAdapterTests
 	[Fact]
 	public void LegacyEnumReachesManagedDelegateAsManagedEnum()
 	{
-		ManagedDelegateContainer container = new ManagedDelegateContainer();
-		container.DoSomethingWithAEnumValueManagedDelegate = managedEnum => managedEnum == ManagedEnum.Third ? 3 : 0;
-		using LegacyCodeAdapter adapter = new LegacyCodeAdapter(container);
+		using LegacyCodeAdapter adapter = new LegacyCodeAdapter(new ManagedDelegateContainer { DoSomethingWithAEnumValueManagedDelegate = managedEnum => managedEnum == ManagedEnum.Third ? 3 : 0 });
 		Assert.Equal(3, LegacyCode.DoSomethingWithAEnumValueFunction(LegacyCodeEnum.Third));
+	}
+
+	[Fact]
+	public void LoadStringOutOfResourceReturnsNativeBufferAndSetsExists()
+	{
+		using LegacyCodeAdapter adapter = new LegacyCodeAdapter(new ManagedDelegateContainer { LoadStringOutOfResourceManagedDelegate = resourceId => resourceId == 7 ? "Seven" : null });
+		int exists = 0;
+		sbyte* text = LegacyCode.LoadStringOutOfResourceFunction(7, &exists);
+		Assert.Equal("Seven", new string(text));
+		Assert.Equal(1, exists);
+		Marshal.FreeHGlobal((IntPtr)text);
+		Assert.True(LegacyCode.LoadStringOutOfResourceFunction(8, &exists) == null);
+		Assert.Equal(0, exists);
 	}
 
 	[Fact]
@@ -26,11 +37,9 @@ public unsafe class LegacyCodeAdapterTests
 		Assert.False(adapter.IsAlive);
 	}
 
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	private static WeakReference CreateAndDisposeAdapter()
 	{
-		LegacyCodeAdapter adapter = new LegacyCodeAdapter(new ManagedDelegateContainer());
-		adapter.Dispose();
+		using LegacyCodeAdapter adapter = new LegacyCodeAdapter(new ManagedDelegateContainer());
 		return new WeakReference(adapter);
 	}
 }
