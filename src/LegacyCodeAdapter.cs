@@ -26,13 +26,13 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 			IfGcHandleAllocatedFreeThem(m_LoadStringOutOfResourceGcHandle);
 		}
 
-		public int DoSomethingWithAEnumValueConverter(Legacy.LegacyCodeEnum lagacyCodeEnum)
+		public int DoSomethingWithAEnumValueConverter(Legacy.LegacyCodeEnum legacyCodeEnum)
 		{
 			// The conversion goes by the underlying integer, not by name, so the two enums must
 			// keep matching numeric values; Enum.ToObject accepts an undefined number without
 			// throwing.
-			ManagedEnum lagacyCodeEnum2 = (ManagedEnum)Enum.ToObject(typeof(ManagedEnum), (int)lagacyCodeEnum);
-			return m_ManagedDelegateContainer.DoSomethingWithAEnumValueManagedDelegate(lagacyCodeEnum2);
+			ManagedEnum managedEnum = (ManagedEnum)Enum.ToObject(typeof(ManagedEnum), (int)legacyCodeEnum);
+			return m_ManagedDelegateContainer.DoSomethingWithAEnumValueManagedDelegate(managedEnum);
 		}
 
 		public unsafe sbyte* LoadStringOutOfResourceConverter(int resourceId, int* resourceExistsReturnValue)
