@@ -44,8 +44,7 @@ namespace GarvaTec.Article.UseLegacyCppFromCSharp.MixedModeCode
 
 		private void IfGcHandleAllocatedFreeThem(GCHandle gcHandle)
 		{
-			bool flag = true;
-			if (gcHandle.IsAllocated == flag)
+			if (gcHandle.IsAllocated)
 				gcHandle.Free();
 		}
 
